@@ -1,0 +1,7 @@
+/*
+ * Declares an empty plain class with no fields or methods.
+ */
+using UnityEngine;
+public class Ally 
+{
+}

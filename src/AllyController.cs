@@ -1,0 +1,9 @@
+/*
+ * Declares an empty MonoBehaviour component with no fields or methods.
+ */
+using UnityEngine;
+
+public class AllyController : MonoBehaviour 
+{
+
+}

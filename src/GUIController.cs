@@ -1,0 +1,8 @@
+/*
+ * Empty component: it declares nothing and adds no behaviour.
+ */
+using UnityEngine;
+
+public class GUIController : MonoBehaviour 
+{
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+public interface IInterractable {
+    InterractableType interractale_type { get; }
+    MonoBehaviour GetMB();
+}
+
+public enum InterractableType {
+    Food,
+    Enemy,
+    Ally
+}

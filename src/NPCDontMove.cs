@@ -1,0 +1,6 @@
+/*
+ * Declares an empty MonoBehaviour component with no fields or methods.
+ */
+using UnityEngine;
+
+public class NPCDontMove : MonoBehaviour {}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class OptimizerLevel : MonoBehaviour
+{
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+    }
+}

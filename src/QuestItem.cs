@@ -1,0 +1,8 @@
+/*
+ * Declares an empty MonoBehaviour component with no fields or methods.
+ */
+using UnityEngine;
+
+public class QuestItem : MonoBehaviour
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Установка дневного освещения
+/// </summary>
+public class SetDayTime : MonoBehaviour
+{
+}

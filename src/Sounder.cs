@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Общий класс для звука
+/// </summary>
+public class Sounder : MonoBehaviour
+{
+
+}

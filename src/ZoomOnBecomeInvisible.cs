@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class ZoomOnBecomeInvisible : MonoBehaviour {
+
+    public CameraZoom camera;
+
+    void OnBecameVisible () {
+
+    }
+
+    void OnBecameInvisible () {
+
+    }
+}
