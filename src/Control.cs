@@ -52,7 +52,7 @@ public class Control : MonoBehaviour
             else
             {
                 energy = 0;
-                control.DelayGameOver(false);
+                GameOver(false);
             }
 
             if (control.EnergyHasChanged != null)
