@@ -38,8 +38,6 @@ namespace UnityEngine
         public Vector3 right { get { return rotation * Vector3.right; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
 
-        internal Transform root { get { return parent == null ? this : parent.root; } }
-
         public Transform parent
         {
             get { return parentTransform; }
