@@ -221,13 +221,14 @@ namespace UnityEngine
         {
             foreach (Rigidbody body in Object.FindObjectsOfType<Rigidbody>()) body.Step(dt);
             Collider[] all = Colliders().ToArray();
+            Bounds[] bounds = all.Select(c => c.bounds).ToArray();
+            Rigidbody[] bodies = all.Select(c => c.attachedRigidbody).ToArray();
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < all.Length; i++)
                 for (int j = i + 1; j < all.Length; j++)
                 {
                     Collider a = all[i], b = all[j];
-                    Rigidbody body = a.attachedRigidbody;
-                    if ((a.isTrigger || b.isTrigger) && (body == null || body != b.attachedRigidbody) && a.bounds.Intersects(b.bounds))
+                    if ((a.isTrigger || b.isTrigger) && (bodies[i] == null || bodies[i] != bodies[j]) && bounds[i].Intersects(bounds[j]))
                         now.Add(a.order < b.order ? (a, b) : (b, a));
                 }
             foreach ((Collider a, Collider b) in now)
