@@ -83,6 +83,7 @@ namespace UnityEngine
             now = fixedClock = 0;
             frame = 0;
             Time.timeScale = 1;
+            Time.fixedDeltaTime = 0.02f;
             Time.deltaTime = Time.unscaledDeltaTime = 0;
             Input.Reset();
             PlayerPrefs.values.Clear();
