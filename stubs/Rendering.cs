@@ -116,8 +116,6 @@ namespace UnityEngine
     {
         Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 
-        string playing;
-
         public AnimationState this[string name]
         {
             get
@@ -128,9 +126,7 @@ namespace UnityEngine
             }
         }
 
-        public void CrossFade(string animation) { playing = animation; }
-
-        public bool IsPlaying(string name) { return playing == name; }
+        public void CrossFade(string animation) { }
     }
 
     [AttributeUsage(AttributeTargets.Field)]

@@ -4,19 +4,6 @@ using Xunit;
 
 public class WorldTests : GameTest
 {
-    static MonoPull Pool(Level l)
-    {
-        MonoPull p = l.Add<MonoPull>("Pool");
-        GameObject t = l.Go("T", l.Go("Popup", p.transform).transform);
-        t.SetActive(false);
-        InGamePopup g = t.AddComponent<InGamePopup>();
-        g.text = l.Add<TextMesh>("Text", t.transform);
-        g.text.gameObject.AddComponent<MeshRenderer>();
-        g.TTL = g.speed = 1;
-        g.fade_time = 0.5f;
-        return p;
-    }
-
     static string P(Component c)
     {
         return c.transform.position.ToString();
@@ -26,7 +13,7 @@ public class WorldTests : GameTest
     public void Job23_PoolAndPopups()
     {
         Level l = new Level();
-        MonoPull p = Pool(l);
+        MonoPull p = l.Pool();
         Level.At(l.Go("Cam"), 0, 0, -5).AddComponent<Camera>().tag = "MainCamera";
         l.Activate();
         p.Init();
@@ -49,7 +36,7 @@ public class WorldTests : GameTest
     public void MonoPull_GrowsOnlyWhenAllAreOut()
     {
         Level l = new Level();
-        MonoPull p = Pool(l);
+        MonoPull p = l.Pool();
         Transform set = p.transform.GetChild(0);
         GameObject idle = l.Go("Idle", set);
         idle.SetActive(false);
@@ -73,7 +60,7 @@ public class WorldTests : GameTest
     public void Job24_SpawnZone()
     {
         Level l = new Level();
-        MonoPull p = Pool(l);
+        MonoPull p = l.Pool();
         GameObject floor = Level.At(l.Go("Floor"), 0, -0.1f, 0);
         floor.layer = 8;
         floor.AddComponent<BoxCollider>().size = new Vector3(50, 0.2f, 50);
