@@ -162,7 +162,7 @@ namespace UnityEngine
                     b.awoken = true;
                     Call(b, "Awake");
                 }
-                bool live = act && b.isEnabled && b.gameObject.activeInHierarchy;
+                bool live = act && b.isEnabled;
                 if (live && !b.live)
                 {
                     b.live = true;
