@@ -49,7 +49,7 @@ public class Control : MonoBehaviour
             {
                 energy = value;
             }
-            else
+            else if (energy > 0)
             {
                 energy = 0;
                 GameOver(false);

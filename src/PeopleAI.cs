@@ -179,8 +179,8 @@ public class PeopleAI : MonoBehaviour {
 		if(!push){
 			AudioM.PlayA(MG);
 			Control.score+=20;
+			yPosTemp = myTr.position.y;
 		}
-		yPosTemp = myTr.position.y;
 		push = true;
 		stateAI = StateAI.Push;
 		animator.SetInteger("switch",0);

@@ -168,11 +168,11 @@ public class CatTests : GameTest
         Level l = Play(1);
         Control.Energy = 1;
         Printed();
-        Frames(31, 0.1f);
+        Frames(150, 0.1f);
         Assert.Equal(100, Control.Satiety);
         Assert.True(l.cat.isCatch);
         Assert.True(l.control.LoseMenu.activeSelf);
-        Assert.Equal("sound: game_over\n", Printed());
+        Assert.Equal("sound: game_over\nad: an ad would show\n", Printed());
     }
 
     [Fact]

@@ -123,14 +123,19 @@ public class CreatureTests : GameTest
         Frames(50);
         Near(new Vector3(0, 0, 1), men[0].transform.position);
         Assert.False(men[1].gameObject.activeSelf);
+        float y = men[0].transform.position.y;
         men[0].Push();
         Assert.Contains("sound: Push", Printed());
         Assert.Equal(20, Control.score);
         Animator anim = men[0].GetComponent<Animator>();
         Frames(20);
         Assert.False(anim.enabled);
+        men[0].Push();
+        Assert.Equal("", Printed());
+        Assert.Equal(20, Control.score);
         Frames(200);
         Assert.True(anim.enabled && men[0].stateAI == PeopleAI.StateAI.Forw);
+        Assert.Equal(y, men[0].transform.position.y, 3);
         HashSet<PeopleAI.StateAI> seen = new HashSet<PeopleAI.StateAI>();
         for (int i = 0; i < 3000; i++)
         {
