@@ -119,9 +119,18 @@ namespace UnityEngine
         {
             MethodInfo m = Method(b.GetType(), name, args.Length);
             if (m == null) return;
-            object result = m.Invoke(b, BindingFlags.DoNotWrapExceptions, null, args, null);
+            object result;
+            try { result = m.Invoke(b, BindingFlags.DoNotWrapExceptions, null, args, null); }
+            catch (Exception x)
+            {
+                Log(x);
+                return;
+            }
             if (result is IEnumerator e) StartCoroutine(b, e);
         }
+
+        // A script's exception is logged as one line, as Unity's console would; the frame goes on.
+        static void Log(Exception x) { Console.WriteLine("exception: " + x.GetType().Name + ": " + x.Message); }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
@@ -135,7 +144,15 @@ namespace UnityEngine
         {
             if (!c.owner || !c.owner.gameObject.activeInHierarchy) return false;
             c.lastFrame = frame;
-            if (!c.routine.MoveNext()) return false;
+            try
+            {
+                if (!c.routine.MoveNext()) return false;
+            }
+            catch (Exception x)
+            {
+                Log(x);
+                return false;
+            }
             WaitForSeconds wait = c.routine.Current as WaitForSeconds;
             c.resumeAt = wait == null ? 0 : now + wait.seconds;
             return true;

@@ -236,7 +236,9 @@ namespace UnityEngine
                 if (!touching.Contains((a, b))) Send(a, b, "OnTriggerEnter");
                 Send(a, b, "OnTriggerStay");
             }
-            foreach ((Collider a, Collider b) in touching.Where(p => !now.Contains(p)).ToList()) Send(a, b, "OnTriggerExit");
+            // A pair whose collider was disabled, deactivated or destroyed is dropped without OnTriggerExit.
+            foreach ((Collider a, Collider b) in touching.Where(p => !now.Contains(p) && p.Item1.live && p.Item2.live).ToList())
+                Send(a, b, "OnTriggerExit");
             touching = now;
         }
 

@@ -252,12 +252,18 @@ public class WorldTests : GameTest
         cat.transform.position = new Vector3(20, 0, 0);
         Frames(1);
         Assert.False(t.correct_zone);
+        cat.transform.position = new Vector3(3, 0, 3);
+        Frames(1);
         t.SetMission(0);
+        Frames(1);
         Assert.False(sc.enabled || t.arrow.gameObject.activeSelf);
         Assert.True(t.correct_zone);
         t.DebugActivateTask(1);
         Assert.Equal("ID: 1, Position: (3.00, 0.00, 4.00), Radius: 2, Special: vase\n", Printed());
         Assert.True(sc.enabled);
         Assert.False(t.correct_zone);
+        Frames(1);
+        Assert.True(t.correct_zone);
+        Assert.Equal(3, reached);
     }
 }
