@@ -13,9 +13,9 @@ public class CameraZoom : MonoBehaviour {
 	}
 	void FixedUpdate()
 	{
-		Vector3 playerDir = transform.TransformDirection(MainConroller.Instance.player.transform.position);
+		Vector3 playerDir = MainConroller.Instance.player.transform.position - transform.position;
 		timeLag+=Time.deltaTime;
-		raycastHit = Physics.Raycast(transform.position,playerDir,1<<LayerMask.NameToLayer("Default"));
+		raycastHit = Physics.Raycast(transform.position,playerDir,playerDir.magnitude,1<<LayerMask.NameToLayer("Default"));
 		if(raycastHit)
 		{
 			if(moveCloser || timeLag>0.3f)

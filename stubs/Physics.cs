@@ -143,7 +143,9 @@ namespace UnityEngine
 
     public struct LayerMask
     {
-        static readonly string[] builtIn = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+        // Unity's built-in layers, then the project's user layer "Static" (8) that Char_TP grounds on,
+        // as the project's settings would name it.
+        static readonly string[] builtIn = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Static" };
 
         public int value { get; set; }
 

@@ -28,10 +28,11 @@ public class CatTests : GameTest
         Frames(frames);
     }
 
-    static void Touch(Level l, string button)
+    // A one-frame touch on a HUD button, or that many pixels beside it.
+    static void Touch(Level l, string button, float dx = 0, float dy = 0)
     {
         Vector3 p = l.ScreenPoint(button);
-        Input.touches = new[] { new Touch { position = new Vector2(p.x, p.y), phase = TouchPhase.Began } };
+        Input.touches = new[] { new Touch { position = new Vector2(p.x + dx, p.y + dy), phase = TouchPhase.Began } };
         Engine.Frame(0.02f);
         Input.touches = new Touch[0];
     }
@@ -83,6 +84,22 @@ public class CatTests : GameTest
         l.physics.eat = true;
         Engine.Frame(0.02f);
         Assert.Equal(6, a.GetInteger("switch"));
+        Transform knob = l.control.joystick1.transform;
+        Touch(l, "joystick_11");
+        Assert.Equal("(0.00, 0.00)", new Vector2(Control.x1, Control.y1).ToString());
+        Assert.Equal("(-5.00, -102.00, 0.00)", knob.position.ToString());
+        float pixels = Screen.height / (2 * l.guiCam.orthographicSize);
+        Touch(l, "joystick_11", 0.3f * pixels, -0.2f * pixels);
+        Assert.Equal("(0.30, -0.20)", new Vector2(Control.x1, Control.y1).ToString());
+        Assert.Equal("(0.30, -0.20, 0.00)", knob.localPosition.ToString());
+        Engine.Frame(0.02f);
+        Assert.Equal("(0.00, 0.00)", new Vector2(Control.x1, Control.y1).ToString());
+        Assert.Equal("(0.00, 0.00, 0.00)", knob.localPosition.ToString());
+        Printed();
+        Touch(l, "joystick_11", 0, 3 * pixels);
+        Assert.StartsWith("exception: NullReferenceException: ", Printed());
+        Touch(l, "jump_btn");
+        Assert.Equal("sound: jump_fx\n", Printed());
     }
 
     [Fact]
@@ -109,10 +126,6 @@ public class CatTests : GameTest
         Assert.Equal("sound: jump_fx\n", Printed());
         Engine.Frame(0.02f);
         Assert.Equal(3, a.GetInteger("switch"));
-        Touch(l, "joystick_11");
-        Assert.NotEqual(0f, l.control.joystick1.transform.localPosition.x);
-        Engine.Frame(0.02f);
-        Assert.Equal(0f, l.control.joystick1.transform.localPosition.x);
     }
 
     [Fact]

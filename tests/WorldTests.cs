@@ -142,6 +142,7 @@ public class WorldTests : GameTest
         ConfineBot bot = Level.At(l.Go("Bot"), 5, 0, 5).AddComponent<ConfineBot>();
         bot.levelNumber = 3;
         l.Activate();
+        Camera.main.GetComponent<SmoothFollow>().enabled = false;
         Frames(1);
         Assert.Equal("(2.00, 0.00, -2.00)", P(l.player.transform));
         Assert.Equal(90, l.player.transform.eulerAngles.y, 1);
@@ -175,13 +176,20 @@ public class WorldTests : GameTest
         Assert.Equal("(4.00, 1.00, 4.00)", P(mc));
         Level l = Level.Build(0);
         l.player.transform.position = new Vector3(0, 0, 5);
-        Level.At(l.Go("Wall"), 0, 0.5f, -0.5f).AddComponent<BoxCollider>().size = Vector3.one * 0.2f;
+        l.player.transform.rotation = Quaternion.Euler(0, 90, 0);
+        GameObject lamp = Level.At(l.Go("Lamp"), -0.4f, 0.25f, 6);
+        lamp.AddComponent<BoxCollider>().size = Vector3.one * 0.2f;
         l.Activate();
         SmoothFollow sf = Camera.main.GetComponent<SmoothFollow>();
         Frames(50);
+        Assert.Equal(0.87f, sf.distance);
+        Assert.Equal("(-0.87, 0.50, 5.00)", P(Camera.main));
+        lamp.transform.position = new Vector3(-0.4f, 0.25f, 5);
+        Frames(100);
         float near = sf.distance;
         Assert.InRange(near, 0.6f, 0.75f);
-        GameObject.Find("Wall").SetActive(false);
+        Assert.Equal(-near, Camera.main.transform.position.x, 3);
+        lamp.SetActive(false);
         Frames(50);
         Assert.InRange(sf.distance, near + 0.05f, 0.87f);
     }
