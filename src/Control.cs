@@ -269,6 +269,7 @@ public class Control : MonoBehaviour
                     {
                         showJoyst = false;
                     }
+                    if (hit.collider == null) continue;
                     if (hit.collider.name == "joystick_11")
                     {
                         x1 = Mathf.Clamp(hit.point.x + 5f, -.75f, .75f);

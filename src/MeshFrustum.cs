@@ -41,11 +41,11 @@ public class MeshFrustum: MonoBehaviour {
 		 0, 1, 2, 	1, 2, 3,  //far
 		 4, 5, 6,	5, 6, 7,  //near
 
-		 3, 1, 5,	3, 1, 7,  //up
-		 0, 2, 4,	0, 2, 6,  //down
+		 3, 1, 5,	3, 5, 7,  //up
+		 0, 2, 4,	4, 2, 6,  //down
 		 
-		 0, 1, 4, 	0, 1, 5,  //left
-		 2, 3, 6,	2, 3, 7,  //right
+		 0, 1, 4, 	4, 1, 5,  //left
+		 2, 3, 6,	6, 3, 7,  //right
 	};
 
     void OnEnable()

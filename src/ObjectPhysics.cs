@@ -80,8 +80,9 @@ public class ObjectPhysics : MonoBehaviour
                 if (peeButton.GetComponent<UnityEngine.UI.Button>().onClick.GetPersistentEventCount() == 0)
                 {
                     peeButton.GetComponent<UnityEngine.UI.Button>().onClick.RemoveAllListeners();
+                    Scores peeScores = scores;
                     peeButton.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(delegate () {
-                        Pee(scores);
+                        Pee(peeScores);
                     });
                 }
 

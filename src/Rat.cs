@@ -59,11 +59,11 @@ public class Rat : MonoBehaviour {
 					if(help1.x == 0)
 					{
 						help1 = pos;
-						indexH1 = i;
+						indexH1 = listPointAll.Count;
 					}else
 					{
 						help2 = pos;
-						indexH2 = i;
+						indexH2 = listPointAll.Count;
 					}
 				}
 				listPointAll.Add(pos);

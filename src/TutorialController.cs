@@ -132,6 +132,7 @@ public class TutorialController : MonoBehaviour {
 
     public void Show() {
         InitSteps();
+        step = 0;
         gameObject.SetActive(true);
         ShowStep();
     }

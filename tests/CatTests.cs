@@ -97,7 +97,7 @@ public class CatTests : GameTest
         Assert.Equal("(0.00, 0.00, 0.00)", knob.localPosition.ToString());
         Printed();
         Touch(l, "joystick_11", 0, 3 * pixels);
-        Assert.StartsWith("exception: NullReferenceException: ", Printed());
+        Assert.Equal("", Printed());
         Touch(l, "jump_btn");
         Assert.Equal("sound: jump_fx\n", Printed());
     }

@@ -101,6 +101,23 @@ public class CreatureTests : GameTest
     }
 
     [Fact]
+    public void RatWalksBetweenItsHelpPoints_PastPathChildrenWithoutWaypoint()
+    {
+        Level l = Level.Build(1);
+        l.Go("Decor", l.rat.path).transform.SetSiblingIndex(0);
+        Level.At(l.player, 3, 0, 0);
+        l.Activate();
+        float min = 9, max = 0;
+        for (int i = 0; i < 500; i++)
+        {
+            Engine.Frame(0.02f);
+            min = System.Math.Min(min, l.rat.transform.position.z);
+            max = System.Math.Max(max, l.rat.transform.position.z);
+        }
+        Assert.True(min > 3.9f && max < 5.1f, min + ".." + max);
+    }
+
+    [Fact]
     public void Job20_People()
     {
         Level l = new Level();

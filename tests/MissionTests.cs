@@ -125,6 +125,7 @@ public class MissionTests : GameTest
         Level l = Start(1);
         GameObject button = l.physics.peeButton;
         Item(l, "CatPee", 0, 0.3f, 7, ItemType.VasePee);
+        Item(l, "Dynamic", 0, 0.2f, 0, ItemType.Default, false); // pushed while the cat stands in the pee spot
         Frames(1);
         Assert.True(button.activeSelf);
         button.GetComponent<Button>().onClick.Invoke();
@@ -220,7 +221,7 @@ public class MissionTests : GameTest
     public void Missions_CompleteAtTheirGoal(int level, ItemType type, int goal)
     {
         Level l = Start(level);
-        Action add = () => { if (type == ItemType.Mouse) l.task.CurrentMouse++; else l.task.IncrementItem(type); };
+        Action add = () => l.task.IncrementItem(type);
         for (int i = 1; i < goal; i++) add();
         Assert.False(l.win.gameObject.activeSelf);
         add();

@@ -57,6 +57,8 @@ public class WidgetTests : GameTest
         Release();
         Assert.False(t.gameObject.activeSelf || t.window.gameObject.activeSelf);
         Assert.Equal(1, Time.timeScale);
+        t.Show();
+        Assert.StartsWith("Welcome", t.message.text);
     }
     [Fact]
     public void TutorialOnlyOnFirstPlay()
@@ -200,6 +202,16 @@ public class WidgetTests : GameTest
         MeshCollider c = f.GetComponent<MeshCollider>();
         Mesh first = c.sharedMesh;
         Assert.True(first.vertices.Length == 8 && first.bounds.min.z == 0 && first.bounds.max.z == 3);
+        // A closed surface: each edge lies on exactly two triangles.
+        int[] tri = first.triangles;
+        Dictionary<(int, int), int> edges = new Dictionary<(int, int), int>();
+        for (int i = 0; i < tri.Length; i++)
+        {
+            int a = tri[i], b = tri[i % 3 == 2 ? i - 2 : i + 1];
+            (int, int) e = (Math.Min(a, b), Math.Max(a, b));
+            edges[e] = edges.GetValueOrDefault(e) + 1;
+        }
+        Assert.All(edges.Values, n => Assert.Equal(2, n));
         f.FarPlaneWidth = 4;
         f.FarPlaneHeight = 2;
         f.NearPlaneWidth = f.NearPlaneHeight = 1;
