@@ -97,7 +97,7 @@ public class Dog : MonoBehaviour {
 				if(myTr.position == vTarget)
 				{
 					indexStart++;
-					if(indexStart == vPointsOut.Length-1)
+					if(indexStart == vPointsOut.Length)
 					{
 						indexStart = 0;
 					}

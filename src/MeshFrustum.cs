@@ -54,6 +54,7 @@ public class MeshFrustum: MonoBehaviour {
         _cachedCollider.convex = Convex;
         _cachedCollider.isTrigger = IsTrigger;
 
+        if (_meshInstance != null) DestroyImmediate(_meshInstance);
         // Vertices are assigned before triangles so every index already refers to an existing
         // vertex.
         _meshInstance = new Mesh
@@ -89,6 +90,7 @@ public class MeshFrustum: MonoBehaviour {
         _vertices[0].y = _vertices[1].y = FarPlaneHeight / 2;
         _vertices[2].y = _vertices[3].y = -FarPlaneHeight / 2;
 
+        if (_meshInstance != null) DestroyImmediate(_meshInstance);
         _meshInstance = new Mesh
         {
             name = "Frustum Collider",

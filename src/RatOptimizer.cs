@@ -39,7 +39,7 @@ public class RatOptimizer : MonoBehaviour
 			for(int i=0;i<rats.Length;i++)
 			{
 				float dist = Vector2Opti.Distance(tRats[i].position,cP);
-				if(dist<12)
+				if(dist<12 && tRats[i].gameObject.activeSelf)
 				{
 					rats[i].On();
 					listActiveRat.Add(tRats[i]);
@@ -63,6 +63,8 @@ public class RatOptimizer : MonoBehaviour
 			}
 			if(listActiveRat.Count > 0)
 				volumeDist = ((1-(distMin/5.0f))/1.5f);
+			else
+				volumeDist = 0;
 		}
 	}
 }

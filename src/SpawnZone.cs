@@ -57,7 +57,9 @@ public class SpawnZone : MonoBehaviour {
         // Calculate spawn position on terrain
         RaycastHit hit;
         Ray ray = new Ray(aboveSpawnPosition, -Vector3.up);
-        Physics.Raycast(ray, out hit, 500.0f, layer_mask);
+        if (!Physics.Raycast(ray, out hit, 500.0f, layer_mask)) {
+            return new Vector3(randomPoint.x, 0, randomPoint.y) + transform.position;
+        }
 
         return hit.point;
     }

@@ -4,6 +4,7 @@ using UnityEngine.UI;
 
 public class TextManager : MonoBehaviour {
     [SerializeField] Text textMessage;
+    Coroutine fading;
 
     void Start() {
         Control.control.EnergyHasChanged += LowEnergy;
@@ -12,7 +13,8 @@ public class TextManager : MonoBehaviour {
 
     public void ShowText(string text) {
         textMessage.text = text;
-        StartCoroutine(ShowTextFading(textMessage, Color.white, 9f));
+        if (fading != null) StopCoroutine(fading);
+        fading = StartCoroutine(ShowTextFading(textMessage, Color.white, 9f));
     }
 
     public void ShowText(string text, Text textContainer) {
@@ -36,7 +38,8 @@ public class TextManager : MonoBehaviour {
     void LowEnergy() {
         if (Control.Energy < 21 && Control.Energy % 5 == 0) {
             textMessage.text = "You need to rest";
-            StartCoroutine(ShowTextFading(textMessage, Color.white, 5f));
+            if (fading != null) StopCoroutine(fading);
+            fading = StartCoroutine(ShowTextFading(textMessage, Color.white, 5f));
         }
     }
 }

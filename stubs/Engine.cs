@@ -200,7 +200,7 @@ namespace UnityEngine
             foreach (Transform t in g.transform.children) Subtree(t.gameObject, all);
         }
 
-        static void DestroyNow(Object o)
+        internal static void DestroyNow(Object o)
         {
             if (o.destroyed) return;
             Component c = o as Component;
@@ -211,7 +211,12 @@ namespace UnityEngine
                 coroutines.RemoveAll(x => x.owner == c);
                 return;
             }
-            GameObject g = (GameObject)o;
+            GameObject g = o as GameObject;
+            if (g == null)
+            {
+                o.destroyed = true; // an asset, such as a Mesh
+                return;
+            }
             foreach (Transform t in g.transform.children.ToList()) DestroyNow(t.gameObject);
             g.destroyed = true;
             foreach (Component x in g.components) x.destroyed = true;

@@ -34,6 +34,8 @@ namespace UnityEngine
 
         public static void DestroyObject(Object obj) { Destroy(obj); }
 
+        public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
+
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? ((Component)target).gameObject;
@@ -176,6 +178,8 @@ namespace UnityEngine
         {
             return StartCoroutine((IEnumerator)Engine.Method(GetType(), methodName, 0).Invoke(this, null));
         }
+
+        public void StopCoroutine(Coroutine routine) { Engine.coroutines.Remove(routine); }
 
         public void StopAllCoroutines() { Engine.coroutines.RemoveAll(c => c.owner == this); }
 
