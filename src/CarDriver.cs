@@ -28,8 +28,8 @@ public class CarDriver : MonoBehaviour
 	
 	void FindScale()
 	{
-		GameObject SkyVree1 = GameObject.Find("point"+i);
-		if(SkyVree1 != null)
+		GameObject point = GameObject.Find("point"+i);
+		if(point != null)
 		{
 			i++;
 			FindScale();
@@ -42,10 +42,10 @@ public class CarDriver : MonoBehaviour
 	
 	void FindPath()
 	{
-		GameObject SkyVree1 = GameObject.Find("point"+i);
-		if(SkyVree1 != null)
+		GameObject point = GameObject.Find("point"+i);
+		if(point != null)
 		{
-			path[i]=SkyVree1.transform.position;
+			path[i]=point.transform.position;
 			i++;
 			FindPath();
 		}

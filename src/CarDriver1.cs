@@ -26,8 +26,8 @@ public class CarDriver1 : MonoBehaviour
 	
 	void FindScale()
 	{
-		GameObject SkyVree1 = GameObject.Find("1point"+i);
-		if(SkyVree1 != null)
+		GameObject point = GameObject.Find("1point"+i);
+		if(point != null)
 		{
 			i++;
 			FindScale();
@@ -40,10 +40,10 @@ public class CarDriver1 : MonoBehaviour
 	
 	void FindPath()
 	{
-		GameObject SkyVree1 = GameObject.Find("1point"+i);
-		if(SkyVree1 != null)
+		GameObject point = GameObject.Find("1point"+i);
+		if(point != null)
 		{
-			path[i]=SkyVree1.transform.position;
+			path[i]=point.transform.position;
 			i++;
 			FindPath();
 		}

@@ -31,11 +31,11 @@ public class UI : MonoBehaviour
         TouchPad = false;
     }
 
-    public static void ButtonPick(Camera GUICam, int u0)
+    public static void ButtonPick(Camera GUICam, int mode)
     {
         if (TouchPad)
         {
-            switch (u0)
+            switch (mode)
             {
                 case 0:
                     // Each unfinished touch can set Click, and an ended or canceled touch runs the
@@ -76,7 +76,7 @@ public class UI : MonoBehaviour
         }
         else
         {
-            switch (u0)
+            switch (mode)
             {
                 case 0:
                     if (Input.GetMouseButton(0))
