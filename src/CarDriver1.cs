@@ -66,7 +66,7 @@ public class CarDriver1 : MonoBehaviour
 				 car1.transform.LookAt(path[i]);
 			}
 			car1.transform.position += car1.transform.forward * speedMove;
-			car2 .transform.localPosition = new Vector3(car1.transform.localPosition.x, car1.transform.localPosition.y, car1.transform.localPosition.z);
+			car2 .transform.localPosition = car1.transform.localPosition;
 			car2.transform.rotation = Quaternion.Slerp(car2.transform.rotation, car1.transform.rotation, speedRotation);
 		}
 	}

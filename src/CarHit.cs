@@ -40,18 +40,18 @@ public class CarHit : MonoBehaviour
 			{
 				// The prefab is loaded from Resources under the name PLAYER1 and given the
 				// player's pose; renaming it PLAYER makes it match the name check again.
-				GameObject body = (GameObject)Instantiate((GameObject)Resources.Load(""+other.name+"1", typeof(GameObject)));
-				body.transform.position = new Vector3(other.transform.position.x, other.transform.position.y, other.transform.position.z);
-				body.transform.eulerAngles = new Vector3(other.transform.eulerAngles.x, other.transform.eulerAngles.y, other.transform.eulerAngles.z);
+				GameObject body = (GameObject)Instantiate(Resources.Load(other.name+"1", typeof(GameObject)));
+				body.transform.position = other.transform.position;
+				body.transform.eulerAngles = other.transform.eulerAngles;
 				body.name = "PLAYER";
 				charTP = other.GetComponent<Char_TP>();
 				rest = body.GetComponent<Restart>();
 				rest.reP = charTP.charPositionVector;
 				rest.reR = charTP.charRotationVector;
 				rest.objname = body.name;
-				GameObject blood = (GameObject)Instantiate((GameObject)Resources.Load("WhiteBlood", typeof(GameObject)));
-				blood.transform.position = new Vector3(other.transform.position.x, other.transform.position.y, other.transform.position.z);
-				blood.transform.eulerAngles = new Vector3(other.transform.eulerAngles.x, other.transform.eulerAngles.y, other.transform.eulerAngles.z);
+				GameObject blood = (GameObject)Instantiate(Resources.Load("WhiteBlood", typeof(GameObject)));
+				blood.transform.position = other.transform.position;
+				blood.transform.eulerAngles = other.transform.eulerAngles;
 				blood.transform.parent = body.transform;
 				Destroy(other.gameObject);
 				hit = true;

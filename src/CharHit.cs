@@ -20,17 +20,17 @@ public class CharHit : MonoBehaviour
 	{
 		if(other.name == "PLAYER") 
 		{
-			GameObject body = (GameObject)Instantiate((GameObject)Resources.Load(""+name+"1", typeof(GameObject)));
-			body.transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z);
-			body.transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, transform.eulerAngles.z);
+			GameObject body = (GameObject)Instantiate(Resources.Load(name+"1", typeof(GameObject)));
+			body.transform.position = transform.position;
+			body.transform.eulerAngles = transform.eulerAngles;
 			res = body.GetComponent<Respavn>();
 			res.reP = reP;
 			res.reR = reR;
 			res.objname = name;
 			
-			GameObject blood = (GameObject)Instantiate((GameObject)Resources.Load("WhiteBlood", typeof(GameObject)));
+			GameObject blood = (GameObject)Instantiate(Resources.Load("WhiteBlood", typeof(GameObject)));
 			blood.transform.position = new Vector3(transform.position.x, transform.position.y+1.6f, transform.position.z);
-			blood.transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, transform.eulerAngles.z);
+			blood.transform.eulerAngles = transform.eulerAngles;
 			blood.transform.parent = body.transform;
 			Destroy(gameObject);
 		}

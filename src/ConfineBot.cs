@@ -53,6 +53,6 @@ public class ConfineBot : MonoBehaviour
     {
         // Reads the player through MainConroller.Instance. With radius 100, a distance of exactly
         // 100 counts as not near and resets the object.
-        return Vector3.Distance(transform.position, MainConroller.Instance.player.transform.position) < radius ? true : false;
+        return Vector3.Distance(transform.position, MainConroller.Instance.player.transform.position) < radius;
     }
 }

@@ -20,8 +20,8 @@ public class JoystickTest : MonoBehaviour
     {
         joy = this;
         enabled = true;
-        rectArea = new Rect(0, 0, (float)(Screen.height / 4), (float)(Screen.height / 4));
-        rectStick = new Rect(0, 0, (float)(Screen.height / 8), (float)(Screen.height / 8));
+        rectArea = new Rect(0, 0, Screen.height / 4, Screen.height / 4);
+        rectStick = new Rect(0, 0, Screen.height / 8, Screen.height / 8);
         radius = Screen.height / 8;
     }
     

@@ -50,7 +50,7 @@ public class MonoPull : MonoBehaviour {
     //extend the source pull
     PullNode Extend(string key) {
         // using original source
-        GameObject obj = (GameObject)Instantiate(aux[key]);
+        GameObject obj = Instantiate(aux[key]);
         obj.transform.SetParent(aux[key].transform.parent);
 
         PullNode node = new PullNode() {

@@ -149,8 +149,7 @@ public class PeopleAI : MonoBehaviour {
 	
 	void RandomState()
 	{
-		int r = 0;
-		r= Random.Range(0,30);
+		int r = Random.Range(0,30);
 		animator.SetInteger("switch",1);
 		animator.speed = 0.7f;
 		if(r<15)

@@ -18,8 +18,8 @@ public class Respavn : MonoBehaviour
         if (t > 100)
         {
             GameObject e = (GameObject)Instantiate(Resources.Load(objname, typeof(GameObject)));
-            e.transform.position = new Vector3(reP.x, reP.y, reP.z);
-            e.transform.eulerAngles = new Vector3(reR.x, reR.y, reR.z);
+            e.transform.position = reP;
+            e.transform.eulerAngles = reR;
             e.name = objname;
             Destroy(gameObject);
         }

@@ -12,12 +12,10 @@ public class Screen3 : MonoBehaviour
 
     void Start()
     {
-        GameObject musObj = null;
-        musObj = GameObject.Find("Music_play");
+        GameObject musObj = GameObject.Find("Music_play");
         if (musObj != null)
         {
-            Destroy(musObj.gameObject);
-            musObj = null;
+            Destroy(musObj);
         }
 
         musObj = GameObject.Find("Music_intro");
