@@ -23,7 +23,7 @@ public class CatSleep : MonoBehaviour {
 		playerController.animator.SetTrigger("Sleep");
 		AudioM.PlaySound("sleep");
 		InGamePopup popup = MainConroller.Instance.pull.Pop("Popup").GetComponent<InGamePopup>();
-		popup.Show(gameObject.transform.position,Color.blue,"+"+(100-Control.Energy).ToString(),0);
+		popup.Show(gameObject.transform.position,Color.blue,"+"+(Control.MAX_ENERGY-Control.Energy).ToString(),0);
 		popup.transform.Translate(0,0.3f,0.3f,gameObject.transform);
 
 	}

@@ -97,7 +97,7 @@ public class Control : MonoBehaviour
             tickHealthDown = 0;
             satiety -= 1;
             control.textHealth.text = "Health:" + satiety;            
-            control.hungerIndicator.Value = satiety / 100.0f;
+            control.hungerIndicator.Value = satiety / (float)MAX_SATIETY;
             if (satiety == 0)
             {
                 GameOver(false);
@@ -112,7 +112,7 @@ public class Control : MonoBehaviour
         catScr = FindObjectOfType<Char_TP>();
         satiety = MAX_SATIETY;
         control = this;
-        control.hungerIndicator.Value = satiety / 100.0f;
+        control.hungerIndicator.Value = satiety / (float)MAX_SATIETY;
 
         Energy = MAX_ENERGY;
         control.EnergyHasChanged += ChangeEnergyIndicator;
